@@ -143,8 +143,18 @@ namespace Prep
             Last_Answer = TmpLast_Answer;
         }
 
+        /// <summary>
+        /// The inverse of AnswerInt2Letter: "A" to "E" give 1 to 5, anything else -1.
+        /// </summary>
         static public int AnswerLetter2Int(string AnswerLetter)
         {
+            for (var AnswerInt = 1; AnswerInt <= 5; AnswerInt++)
+            {
+                if (AnswerInt2Letter(AnswerInt) == AnswerLetter)
+                {
+                    return AnswerInt;
+                }
+            }
             return -1;
         }
 
