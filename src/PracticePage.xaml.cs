@@ -15,6 +15,7 @@ namespace Prep
 
         int ElapseSeconds;
         bool KeepTimeGoing;
+        bool TimerStopped;
         public bool ReviewMode;
 
         Color NoColor = Color.White;
@@ -90,6 +91,7 @@ namespace Prep
 
             // Device.StartTimer repeats while the callback returns true, so the clock stops at the
             // first tick after KeepTimeGoing becomes false, up to IntervalSeconds later.
+            TimerStopped = !KeepTimeGoing;
             return KeepTimeGoing; // runs again, or false to stop
         }
 
@@ -103,8 +105,11 @@ namespace Prep
             CorrectAnswerLBL.IsVisible = ReviewMode;
             NoteLBL.IsVisible = ReviewMode;
 
+            // Review starts from the first question and shows its stored choice, as << and >> do.
+            CurrentIndex = 0;
             (BindingContext as QuestionViewModel).Reset(SelectedQuestions[CurrentIndex]);
             CorrectAnswerLBL.Text = "The Correct answer is: " + QuestionClass.AnswerInt2Letter(SelectedQuestions[CurrentIndex].Correct_Answer);
+            AnwserQuestion(SelectedQuestions[CurrentIndex].Answer);
 
             // Answers are locked during review so that the stored choices shown against the
             // correct answer cannot change.
@@ -117,9 +122,6 @@ namespace Prep
             PauseBTN.IsEnabled = false;
             GetScoreBTN.IsEnabled = false;
 
-            // CurrentIndex is reset after the view model was loaded from the old index, so the
-            // page can show one question while navigation counts from the first one.
-            CurrentIndex = 0;
             PreviousBTN.IsEnabled = CurrentIndex == 0 ? false : true;
             NextBTN.IsEnabled = CurrentIndex == (SelectedQuestions.Count - 1) ? false : true;
         }
@@ -205,10 +207,13 @@ namespace Prep
             if (KeepTimeGoing == true)
             {
                 PauseBTN.Image = "Pause10by16.png";
-                // Each resume starts a new timer. The old one stopped only if its tick ran while
-                // KeepTimeGoing was false, so pausing and resuming within one interval can leave
-                // two timers adding time.
-                Device.StartTimer(TimeSpan.FromSeconds(IntervalSeconds), UpdateElapseTime);
+                // A resume starts a new timer only when the old one stopped at a tick while paused;
+                // otherwise the old one goes on, so one timer adds the time.
+                if (TimerStopped)
+                {
+                    TimerStopped = false;
+                    Device.StartTimer(TimeSpan.FromSeconds(IntervalSeconds), UpdateElapseTime);
+                }
             }
             else
             {

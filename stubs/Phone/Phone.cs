@@ -204,15 +204,15 @@ namespace Phone
         /// </summary>
         public void StartTimer(TimeSpan Interval, Func<bool> Callback)
         {
-            Task.Run(async () =>
+            new Thread(() =>
             {
                 var Again = true;
                 while (Again)
                 {
-                    await Task.Delay(Interval);
+                    Thread.Sleep(Interval);
                     lock (Gate) Again = Callback();
                 }
-            });
+            }) { IsBackground = true }.Start();
         }
 
         public double GetNamedSize(NamedSize Size, Type TargetElementType, bool UseOldSizes) => 14;
