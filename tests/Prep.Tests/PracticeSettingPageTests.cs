@@ -5,7 +5,16 @@ namespace Prep.Tests
 {
     public class PracticeSettingPageTests
     {
-        static int[] ShownIDs(Drive App)
+        readonly Drive App = new Drive();
+        readonly int Total = new SQLiteDB().TotalQuestionNumber;
+
+        // Every test starts on the settings page.
+        public PracticeSettingPageTests()
+        {
+            App.Do("tap Start Practice");
+        }
+
+        int[] ShownIDs()
         {
             return ((PracticePage)App.ThePhone.Top).SelectedQuestions.Select(q => q.ID).ToArray();
         }
@@ -13,40 +22,31 @@ namespace Prep.Tests
         [Fact]
         public void RandomSelectionPicksDistinctQuestions()
         {
-            var App = new Drive();
-            var Total = new SQLiteDB().TotalQuestionNumber;
-            App.Do("tap Start Practice");
             App.Do("type SelectionNumberEDT 3");
             Assert.Contains("[PracticePage]", App.Do("tap Start Practice"));
-            var IDs = ShownIDs(App);
+            var IDs = ShownIDs();
             Assert.Equal(3, IDs.Distinct().Count());
             Assert.All(IDs, id => Assert.InRange(id, 1, Total));
 
             App.Do("tap ReturnBTN");
             App.Do("type SelectionNumberEDT " + (Total + 1));
             App.Do("tap Start Practice");
-            Assert.Equal(Enumerable.Range(1, Total), ShownIDs(App));
+            Assert.Equal(Enumerable.Range(1, Total), ShownIDs());
         }
 
         [Fact]
         public void ContinuousSelectionStopsAtTheLastQuestion()
         {
-            var App = new Drive();
-            var Total = new SQLiteDB().TotalQuestionNumber;
-            App.Do("tap Start Practice");
             App.Do("pick SelectionModePicker 1");
             App.Do("type FromQuestionNumerEDT " + (Total - 1));
             App.Do("type SelectionNumberEDT 5");
             App.Do("tap Start Practice");
-            Assert.Equal(new[] { Total - 1, Total }, ShownIDs(App));
+            Assert.Equal(new[] { Total - 1, Total }, ShownIDs());
         }
 
         [Fact]
         public void ErrorsAlertAndKeepThePage()
         {
-            var App = new Drive();
-            var Total = new SQLiteDB().TotalQuestionNumber;
-            App.Do("tap Start Practice");
             void Alerts(string Line, string Message)
             {
                 App.Do(Line);
