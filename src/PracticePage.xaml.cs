@@ -187,6 +187,7 @@ namespace Prep
 
         async private void ReturnBTN_Clicked(object sender, EventArgs e)
         {
+            KeepTimeGoing = false; // the clock stops at its next tick
             await Navigation.PopModalAsync();
         }
         private void ZoomInBTN_Clicked(object sender, EventArgs e)
