@@ -255,8 +255,8 @@ namespace Prep
         /// </summary>
         string ShowElapsedTime(int ElapsedTimeInSeconds)
         {
-            var Hours = (int)Math.Floor((double)(ElapsedTimeInSeconds / 3600.0));
-            var Mins = (int)Math.Floor((double)((ElapsedTimeInSeconds - Hours * 3600) / 60.0));
+            var Hours = (int)Math.Floor(ElapsedTimeInSeconds / 3600.0);
+            var Mins = (int)Math.Floor((ElapsedTimeInSeconds - Hours * 3600) / 60.0);
             var Seconds = ElapsedTimeInSeconds - Hours * 3600 - Mins * 60;
             var TimeStr = Seconds.ToString() + "s";
             if (Mins>0)
