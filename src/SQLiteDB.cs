@@ -127,7 +127,7 @@ namespace Prep
                 case Device.Android:
                     padding = 0;
                     break;
-                case "UWP":
+                case Device.UWP:
                     break;
                 default:
                     padding = 0;
@@ -150,23 +150,21 @@ namespace Prep
         /// </summary>
         public string GetDatabasePath(String SQLiteDBName)
         {
-            string DBFilename = SQLiteDBName;
-
             string sqliteFilename = "";
             switch (Device.RuntimePlatform)
             {
                 case Device.iOS:
                     // This climbs from the iOS Documents folder to its sibling Library folder.
                     string libraryPath = System.IO.Path.Combine(System.Environment.GetFolderPath(System.Environment.SpecialFolder.MyDocuments), "..", "Library");
-                    sqliteFilename = System.IO.Path.Combine(libraryPath, DBFilename);
+                    sqliteFilename = System.IO.Path.Combine(libraryPath, SQLiteDBName);
                     break;
                 case Device.Android:
-                    sqliteFilename = System.IO.Path.Combine(System.Environment.GetFolderPath(System.Environment.SpecialFolder.MyDocuments), DBFilename);
+                    sqliteFilename = System.IO.Path.Combine(System.Environment.GetFolderPath(System.Environment.SpecialFolder.MyDocuments), SQLiteDBName);
                     break;
                 case Device.UWP:
                     // On UWP the file lives in local app data rather than the documents folder.
                     string documentsPath = System.Environment.GetFolderPath(System.Environment.SpecialFolder.LocalApplicationData);
-                    sqliteFilename = System.IO.Path.Combine(documentsPath, DBFilename);
+                    sqliteFilename = System.IO.Path.Combine(documentsPath, SQLiteDBName);
                     break;
                 default:
                     break;
